@@ -53,7 +53,7 @@ public class MainMenu : MonoBehaviour {
 	public Texture2D[] ChapterTextures = new Texture2D[4]; 
 	public Texture2D[] DigitTextures = new Texture2D[10];
 	public int[] lvlstat = new int[100];
-	public int[] koll = new int[4];
+	public int[] koll = new int[5];
 	public int sum;
 	Vector3 bah;
 	
