@@ -32,7 +32,7 @@ public static class Game {
 	public static void Run (string line) {
 		string[] w = line.Split(' ');
 		GameObject g = w.Length > 1 ? GameObject.Find(w[1]) : null;
-		GameObject cam = GameObject.scene.Find(o => o.GetComponent("Camera") != null);
+		GameObject cam = GameObject.Find("Main Camera");
 		Vector3 p = g != null && cam != null ? (cam.GetComponent("Camera") as Camera).WorldToScreenPoint(g.transform.position) : new Vector3(-1, -1, 0);
 		bool seen = p.x > 0 && p.x < Screen.width && p.y > 0 && p.y < Screen.height;
 		if ((w[0] == "tap" || w[0] == "click") && !seen || w[0] == "move" && g == null) Console.WriteLine(w[1] + " is not on screen");

@@ -51,11 +51,12 @@ namespace UnityEngine {
 			hitInfo = new RaycastHit();
 			foreach (GameObject g in GameObject.scene) {
 				Transform b = g.transform;
+				Collider c = g.Get<Collider>();
 				float t = (b.position.z - ray.origin.z) / ray.direction.z;
 				Vector3 p = ray.origin + ray.direction * t - b.position;
-				if (g.active && g.Get<Collider>() != null && t >= 0 && t <= distance && Math.Abs(p.x) <= b.localScale.x / 2 && Math.Abs(p.y) <= b.localScale.y / 2) {
+				if (g.active && c != null && t >= 0 && t <= distance && Math.Abs(p.x) <= b.localScale.x / 2 && Math.Abs(p.y) <= b.localScale.y / 2) {
 					distance = t;
-					hitInfo.collider = g.Get<Collider>();
+					hitInfo.collider = c;
 				}
 			}
 			return hitInfo.collider != null;
