@@ -21,13 +21,11 @@ public class EndScreen : MonoBehaviour {
 	
 	GameObject cont;
 	
-	float chasi;
+	float startTime;
 		
 	void Start () {
 		cont = GameObject.Find("container");
-		container cntnr = cont.GetComponent("container") as container;
-		chasi = Time.time;
-		cont = GameObject.Find("container");
+		startTime = Time.time;
 	}
 
 	// Update is called once per frame
@@ -35,8 +33,8 @@ public class EndScreen : MonoBehaviour {
 		cont = GameObject.Find("container");
 		container cntnr = cont.GetComponent("container") as container;
 		if (!isend) {
-			if (Time.time-chasi > 1 && cntnr.chesee > 1) Star2.SetActiveRecursively(true);
-			if (Time.time-chasi > 2 && cntnr.chesee > 2) Star3.SetActiveRecursively(true);
+			if (Time.time-startTime > 1 && cntnr.chesee > 1) Star2.SetActiveRecursively(true);
+			if (Time.time-startTime > 2 && cntnr.chesee > 2) Star3.SetActiveRecursively(true);
 			if ((cntnr.nextlevl-1)%20 == 0) {
 				LevelNumberDisplay.renderer.material.mainTexture = DigitTextures[19];
 			}
