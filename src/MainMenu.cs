@@ -60,7 +60,7 @@ public class MainMenu : MonoBehaviour {
 	bool click = false;
 	bool go = false;
 	bool move = false;
-	bool spok;
+	bool settled;
 	bool done;
 	
 	float timef;
@@ -86,7 +86,7 @@ public class MainMenu : MonoBehaviour {
 			name.active = false;
 			state = 2;
 			ChapterLevels.SetActiveRecursively(true);
-			set20(cntnr.chapter); 
+			setChapter(cntnr.chapter); 
 		}
 		if (lvlstat[3] != 0) act2 = true;
 			else ChapterButton2.renderer.material.mainTexture = ChapterTextures[0];
@@ -107,13 +107,13 @@ public class MainMenu : MonoBehaviour {
 		exit.active = play.active;
 		back.active = !play.active;
 		move = false;
-		spok = false;
+		settled = false;
 		if ((ChapterSelector.transform.position.x < 0.1f && ChapterSelector.transform.position.x > -0.1f) ||
 			(ChapterSelector.transform.position.x < 6.1f && ChapterSelector.transform.position.x > 5.9f) ||
 			(ChapterSelector.transform.position.x < 12.1f && ChapterSelector.transform.position.x > 11.9f) ||
 			(ChapterSelector.transform.position.x < 18.1f && ChapterSelector.transform.position.x > 17.9f) ||
 			(ChapterSelector.transform.position.x < 24.1f && ChapterSelector.transform.position.x > 23.9f)
-			) spok = true;
+			) settled = true;
 		if (Input.touchCount>0) {
 			Ray ray = camera.ScreenPointToRay(Input.GetTouch(0).position);
 			RaycastHit hit;
@@ -149,47 +149,47 @@ public class MainMenu : MonoBehaviour {
 					}
 				}
 				if (hit.collider.gameObject == ChapterButton1) {
-					if (Input.GetTouch(0).phase == TouchPhase.Ended && spok){
+					if (Input.GetTouch(0).phase == TouchPhase.Ended && settled){
 						deactivate();
 						state = 2;
 						ChapterLevels.SetActiveRecursively(true);
-						set20(1); 
+						setChapter(1); 
 					}
 				}
 				if (hit.collider.gameObject == ChapterButton2) {
-					if (Input.GetTouch(0).phase == TouchPhase.Ended && act2 && spok){
+					if (Input.GetTouch(0).phase == TouchPhase.Ended && act2 && settled){
 						deactivate();
 						state = 2;
 						ChapterLevels.SetActiveRecursively(true);
-						set20(2); 
+						setChapter(2); 
 					}
 				}
 				if (hit.collider.gameObject == ChapterButton3) {
-					if (Input.GetTouch(0).phase == TouchPhase.Ended && act3 && spok){
+					if (Input.GetTouch(0).phase == TouchPhase.Ended && act3 && settled){
 						deactivate();
 						state = 2;
 						ChapterLevels.SetActiveRecursively(true);
-						set20(3); 
+						setChapter(3); 
 					}
 				}
 				if (hit.collider.gameObject == ChapterButton4) {
-					if (Input.GetTouch(0).phase == TouchPhase.Ended && act4 && spok){
+					if (Input.GetTouch(0).phase == TouchPhase.Ended && act4 && settled){
 						deactivate();
 						state = 2;
 						ChapterLevels.SetActiveRecursively(true);
-						set20(4); 
+						setChapter(4); 
 					}
 				}
 				if (hit.collider.gameObject == ChapterButton5) {
-					if (Input.GetTouch(0).phase == TouchPhase.Ended && act5 && spok){
+					if (Input.GetTouch(0).phase == TouchPhase.Ended && act5 && settled){
 						deactivate();
 						state = 2;
 						ChapterLevels.SetActiveRecursively(true);
-						set20(5); 
+						setChapter(5); 
 					}
 				}
 				if (hit.collider.gameObject == back) {
-					if (Input.GetTouch(0).phase == TouchPhase.Ended && spok){
+					if (Input.GetTouch(0).phase == TouchPhase.Ended && settled){
 						if (state == 2) {
 							activate();	
 							state = 1;
@@ -309,7 +309,7 @@ public class MainMenu : MonoBehaviour {
 		MuteButton.transform.position = new Vector3(screenAspect-1, 1, exit.transform.position.z);
 	}
 	
-	void set20 (int act) {
+	void setChapter (int act) {
 		for (int i = 0; i < 3; i++) {
 			cont = GameObject.Find("container");
 			container cntnr = cont.GetComponent("container") as container;
