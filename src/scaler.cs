@@ -9,7 +9,7 @@ public class scaler : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		transform.localScale -= new Vector3 (1, 1, 1)*Time.deltaTime; 
+		transform.localScale -= Vector3.one*Time.deltaTime; 
 		if (transform.localScale.x < 1) transform.localScale = Vector3.one;
 	}
 }
